@@ -154,7 +154,7 @@ namespace Maps
             if (projectHistoryViewModel.HasProjectOpened)
             {
                 MessageBoxDialog.Show(this, "A maps project is opening. The current one will be closed.",
-                    "Opening maps project");
+                    "Opening maps project", ButtonPreset.Ok, MessageDialog.DialogIcon.Information);
             }
 
             var selectedProjectName = projectService.ReadProjectName(projectFolderPath);
@@ -275,6 +275,8 @@ namespace Maps
             };
 
             ViewModelBase.RequestShowBugReport += (o, e) => { ShowBugReport(e.RequestingViewModel); };
+
+            ViewModelBase.RequestSelectLayerGroup += ViewModelBase_RequestSelectLayerGroup;
 
             viewModel = new MainWindowViewModel(AppClose, startOfflineViewer);
 

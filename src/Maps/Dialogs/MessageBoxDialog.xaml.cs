@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Maps.Plugins.Interfaces.Services.DialogFactoryService.Dialogs;
 using Maps.UI.ViewModels;
 using UnifiedUI.Controls;
+using MessageDialog = Maps.Plugins.Interfaces.Services.DialogFactoryService.Dialogs.MessageDialog;
 
 namespace Maps
 {
