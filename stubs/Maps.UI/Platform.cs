@@ -81,7 +81,9 @@ namespace Rendario.Applications.Perseus.Interfaces
             services.Register<IUIPluginContainer>(new UIPluginContainer());
             services.Register<IWorkflowService>(new WorkflowService());
             services.Register<IMenuPluginContainer>(new MenuPluginContainer());
-            services.Register<IConfigurationService>(new ConfigurationService());
+            var configurationService = new ConfigurationService();
+            services.Register<IConfigurationService>(configurationService);
+            services.Register<IConfigurationProvider>(configurationService);
             services.Register<IProjectService>(new ProjectService());
             services.Register<IUIPopulationService>(new UIPopulationService());
             services.Register<ILicenseService>(new LicenseService());

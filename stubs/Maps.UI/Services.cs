@@ -221,9 +221,11 @@ namespace Maps.UI.Services
         public IDictionary<int, string> StitchingProfiles { get; } = new Dictionary<int, string> { { 0, "Default" } };
     }
 
-    internal class ConfigurationService : IConfigurationService
+    internal class ConfigurationService : IConfigurationService, IConfigurationProvider
     {
         private readonly object[] settings = { new ViewerSettings(), new StitchingSettings() };
+
+        public string PerseusVersionAppDataDir => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "MAPS");
 
         public T GetSettings<T>()
         {
