@@ -176,6 +176,14 @@ namespace Maps.UI.ViewModels
     /// </summary>
     public class WindowVisibilityViewModel : ViewModelBase, ILayoutPanelsSwitcher
     {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WindowVisibilityViewModel" /> class: no workflow runs at the start.
+        /// </summary>
+        public WindowVisibilityViewModel()
+        {
+            this.WorkflowPanelVisibility = Visibility.Collapsed;
+        }
+
         /// <inheritdoc />
         public bool MainControlsIsExpanded { get => this.Get<bool>(); set => this.Set(value); }
 
