@@ -2,6 +2,7 @@
 // starts the platform stand-in; the viewer, the stage and the microscope are not rebuilt, so their
 // commands do nothing here.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;
@@ -77,6 +78,9 @@ namespace Maps.UI.ViewModels
 
         /// <summary>Gets the layer groups.</summary>
         public LayerGroupsViewModel LayerGroupsViewModel { get; } = new LayerGroupsViewModel();
+
+        /// <summary>Gets the edit tabs; the one tab edits nothing while nothing is selected.</summary>
+        public List<MainTabControlTabItemViewModel> MainTabControlTabItems { get; } = new List<MainTabControlTabItemViewModel> { new MainTabControlTabItemViewModel() };
 
         /// <summary>Gets the command showing the user guide.</summary>
         public ICommand ShowHelpCommand { get; }

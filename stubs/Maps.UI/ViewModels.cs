@@ -176,9 +176,6 @@ namespace Maps.UI.ViewModels
     /// <summary>A tab of the edit tab control.</summary>
     public class MainTabControlTabItemViewModel : ViewModelBase
     {
-        /// <summary>Gets or sets the header.</summary>
-        public string Header { get; set; }
-
         /// <summary>Gets or sets the view model the tab edits, <c>null</c> when nothing is selected.</summary>
         public object ContentViewModel { get => this.Get<object>(); set => this.Set(value); }
     }
