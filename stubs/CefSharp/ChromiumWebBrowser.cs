@@ -15,7 +15,17 @@ namespace CefSharp.Wpf
     {
         /// <summary><see cref="Address"/> dependency property.</summary>
         public static readonly DependencyProperty AddressProperty = DependencyProperty.Register(
-            nameof(Address), typeof(string), typeof(ChromiumWebBrowser), new PropertyMetadata(null, (d, e) => ((ChromiumWebBrowser)d).Load((string)e.NewValue)));
+            nameof(Address), typeof(string), typeof(ChromiumWebBrowser), new PropertyMetadata(null, (d, e) => ((ChromiumWebBrowser)d).Load()));
+
+        private IntPtr windowHandle;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ChromiumWebBrowser" /> class; it loads once it is shown.
+        /// </summary>
+        public ChromiumWebBrowser()
+        {
+            this.Loaded += (sender, e) => this.Load();
+        }
 
         /// <summary>Gets or sets the address to load.</summary>
         public string Address
@@ -36,21 +46,22 @@ namespace CefSharp.Wpf
         /// <inheritdoc />
         public IntPtr GetWindowHandle()
         {
-            var window = Window.GetWindow(this);
-            return window == null ? IntPtr.Zero : new WindowInteropHelper(window).Handle;
+            return this.windowHandle;
         }
 
-        private void Load(string url)
+        private void Load()
         {
-            if (string.IsNullOrEmpty(url))
+            var window = Window.GetWindow(this);
+            if (!this.IsLoaded || window == null || string.IsNullOrEmpty(this.Address))
             {
                 return;
             }
 
-            var request = new Request { Url = url };
+            this.windowHandle = new WindowInteropHelper(window).Handle;
+            var request = new Request { Url = this.Address };
             if (this.RequestHandler == null || this.RequestHandler.OnBeforeResourceLoad(this, this, null, request, null) == CefReturnValue.Continue)
             {
-                this.Content = url;
+                this.Content = request.Url;
                 this.RequestHandler?.OnRenderViewReady(this, this);
             }
         }
