@@ -159,11 +159,8 @@ namespace Maps.UI.Services
 
         public EventHandler<System.Drawing.Bitmap> ImageCreationComplete { get; set; }
 
-        public AreaSelectionDetails LastSelection { get; private set; }
-
         public void AreaSelectionComplete(object sender, AreaSelectionDetails selection)
         {
-            this.LastSelection = selection;
         }
     }
 

@@ -108,18 +108,14 @@ namespace Maps.UI.ViewModels
     /// <summary>Creates a new project.</summary>
     public class NewProjectViewModel : ViewModelBase, IViewAware
     {
-        private ICloseableView view;
-
-        /// <inheritdoc />
+        /// <summary>Registers the view; the stand-in creates no project, so it never closes it.</summary>
         public void RegisterCloseableView(ICloseableView closeableView)
         {
-            this.view = closeableView;
         }
 
-        /// <summary>Cancels the project creation and lets the view go.</summary>
+        /// <summary>Cancels the project creation; the stand-in has started none.</summary>
         public void CancelImportProject()
         {
-            this.view = null;
         }
     }
 
@@ -129,11 +125,7 @@ namespace Maps.UI.ViewModels
         /// <summary>Initializes a new instance of the <see cref="DuplicateProjectViewModel" /> class.</summary>
         public DuplicateProjectViewModel(bool fromSameLocation)
         {
-            this.FromSameLocation = fromSameLocation;
         }
-
-        /// <summary>Gets a value indicating whether the copy is in the same location.</summary>
-        public bool FromSameLocation { get; }
 
         /// <summary>Gets or sets the solution chosen.</summary>
         public DuplicateProjectSolution Solution { get; set; } = DuplicateProjectSolution.Duplicate;
@@ -142,8 +134,6 @@ namespace Maps.UI.ViewModels
     /// <summary>A group of layers.</summary>
     public class LayerGroup
     {
-        /// <summary>Gets or sets the name.</summary>
-        public string Name { get; set; }
     }
 
     /// <summary>An item of the layer group list.</summary>
@@ -156,9 +146,6 @@ namespace Maps.UI.ViewModels
     /// <summary>Lets the user select a layer group.</summary>
     public class LayerGroupsViewModel : ViewModelBase
     {
-        /// <summary>Gets the groups.</summary>
-        public List<LayerGroupItemViewModel> Items { get; } = new List<LayerGroupItemViewModel>();
-
         /// <summary>Gets or sets the group selected.</summary>
         public LayerGroupItemViewModel SelectedItem { get; set; }
 
@@ -402,11 +389,7 @@ namespace Maps.UI.ViewModels
         /// <summary>Initializes a new instance of the <see cref="InternalSettingsViewModel" /> class.</summary>
         public InternalSettingsViewModel(string appDataDir)
         {
-            this.AppDataDir = appDataDir;
         }
-
-        /// <summary>Gets the application data folder.</summary>
-        public string AppDataDir { get; }
     }
 }
 
@@ -438,18 +421,10 @@ namespace Maps.UI.ViewModels.Dialogs
         /// <summary>Initializes a new instance of the <see cref="RegistrationDialogViewModel" /> class.</summary>
         public RegistrationDialogViewModel(string text, List<string> channels, int channelIndex, List<string> profiles, int profileIndex)
         {
-            this.Text = text;
-            this.Channels = channels;
             this.Profiles = profiles;
             this.SelectedChannel = channelIndex >= 0 && channelIndex < channels.Count ? channels[channelIndex] : null;
             this.SelectedProfile = profileIndex >= 0 && profileIndex < profiles.Count ? profiles[profileIndex] : null;
         }
-
-        /// <summary>Gets the text.</summary>
-        public string Text { get; }
-
-        /// <summary>Gets the channels.</summary>
-        public List<string> Channels { get; }
 
         /// <summary>Gets or sets the channel selected.</summary>
         public string SelectedChannel { get; set; }
