@@ -13,6 +13,8 @@ using Maps.Plugins.Interfaces.Services.ViewLookupService;
 using Maps.Plugins.Services;
 using Maps.UI.Services;
 using Fei.Applications.Perseus.Interfaces;
+using Fei.Applications.Perseus.Interfaces.Registration;
+using Rendario.Applications.Common.Services.PerformanceLoggingService;
 
 namespace Rendario.Applications.Perseus.Interfaces
 {
@@ -66,7 +68,8 @@ namespace Rendario.Applications.Perseus.Interfaces
         {
             this.PerseusApplicationInfo = new PerseusApplicationInfo { IsOfflineViewer = isOfflineViewer };
             var services = this.ServiceContainer;
-            services.Register<ILoggingService>(new LoggingService());
+            var loggingService = new LoggingService();
+            services.Register<ILoggingService>(loggingService);
             var dispatcherService = new DispatcherService();
             services.Register<IDispatcherService>(dispatcherService);
             services.Register<IDispatcherContainer>(dispatcherService);
@@ -87,6 +90,8 @@ namespace Rendario.Applications.Perseus.Interfaces
             services.Register<IProjectService>(new ProjectService());
             services.Register<IUIPopulationService>(new UIPopulationService());
             services.Register<ILicenseService>(new LicenseService());
+            services.Register<IRegistrationService>(new RegistrationService(loggingService));
+            services.Register<IPerformanceLoggingService>(new PerformanceLoggingService(loggingService));
         }
 
         /// <inheritdoc />

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using Fei.Applications.Perseus.Interfaces;
+using Fei.Applications.Perseus.Interfaces.Registration;
 using Fei.Applications.Perseus.Project;
 using Fei.Applications.Perseus.Views.Interfaces;
 using Maps.Common.Services;
@@ -18,6 +19,7 @@ using Maps.Plugins.Interfaces.Services.ViewLookupService;
 using Maps.Plugins.ViewModels;
 using Maps.UI.ViewModels;
 using Maps.UI.Views.ViewerControlComponents;
+using Rendario.Applications.Common.Services.PerformanceLoggingService;
 
 namespace Maps.Plugins.Services
 {
@@ -266,5 +268,61 @@ namespace Maps.UI.Services
     internal class LicenseService : ILicenseService
     {
         public bool IsInternal => false;
+    }
+
+    // Stands in for the core's registration job queue: the image registration is the core's and is
+    // not rebuilt, so the queued job is only written to the log.
+    internal class RegistrationService : IRegistrationService
+    {
+        private readonly ILoggingService loggingService;
+
+        public RegistrationService(ILoggingService loggingService)
+        {
+            this.loggingService = loggingService;
+        }
+
+        public void QueueRegistrationTiles(TileLayer tileLayer, int profileIndex, int channelIndex)
+        {
+            this.loggingService.LogInfo($"Registration job queued for tile layer {tileLayer.DisplayName}, stitching profile {profileIndex}, channel {channelIndex}; registration is not run here.", Originator.MainApplication);
+        }
+    }
+
+    // Stands in for the platform's performance logging: times a measurement and writes it to the log.
+    internal class PerformanceLoggingService : IPerformanceLoggingService
+    {
+        private readonly ILoggingService loggingService;
+
+        public PerformanceLoggingService(ILoggingService loggingService)
+        {
+            this.loggingService = loggingService;
+        }
+
+        public IPerformanceLog Log(string tag, Originator originator, params string[] parameters)
+        {
+            return new PerformanceLog(this.loggingService, tag, originator, parameters);
+        }
+
+        private class PerformanceLog : IPerformanceLog
+        {
+            private readonly Stopwatch stopwatch = Stopwatch.StartNew();
+            private readonly ILoggingService loggingService;
+            private readonly string tag;
+            private readonly Originator originator;
+            private readonly string[] parameters;
+
+            public PerformanceLog(ILoggingService loggingService, string tag, Originator originator, string[] parameters)
+            {
+                this.loggingService = loggingService;
+                this.tag = tag;
+                this.originator = originator;
+                this.parameters = parameters;
+            }
+
+            public void Dispose()
+            {
+                this.stopwatch.Stop();
+                this.loggingService.LogInfo($"{this.tag} ({string.Join(", ", this.parameters)}): {this.stopwatch.ElapsedMilliseconds} ms", this.originator);
+            }
+        }
     }
 }
