@@ -33,15 +33,18 @@ namespace Maps.Handlers
             if (url.StartsWith("mailto:"))
             {
                 // no guarantee on external application accepting the url with missing prefix
-                Process.Start(url);
+                Process.Start(request.Url);
                 return CefReturnValue.Cancel;
             }
             else if (url.EndsWith(".pdf") && IsPdfDocumentUrl(url))
             {
                 // Adding the window to be closed is required before starting the application,
                 // since starting the application block the app until the opened window is closed.
-                browsersToClose.Add(browser.GetHost().GetWindowHandle());
-                Process.Start(url);
+                lock (browsersToClose)
+                {
+                    browsersToClose.Add(browser.GetHost().GetWindowHandle());
+                }
+                Process.Start(request.Url);
                 return CefReturnValue.Cancel;
             }
             return CefReturnValue.Continue;
@@ -84,10 +87,14 @@ namespace Maps.Handlers
             Task.Delay(System.TimeSpan.FromMilliseconds(delayBeforeClosingWindowInMillis)).ContinueWith((o) =>
             {
                 var handle = browser.GetHost().GetWindowHandle();
-                if (browsersToClose.Contains(handle))
+                bool close;
+                lock (browsersToClose)
+                {
+                    close = browsersToClose.Remove(handle);
+                }
+                if (close)
                 {
                     NativeMethods.SendMessage(handle, NativeMethods.WM_CLOSE, System.IntPtr.Zero, System.IntPtr.Zero);
-                    browsersToClose.Remove(handle);
                 }
             });
         }

@@ -46,6 +46,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Windows.Interop;
 using System.Windows.Markup;
 using System.Windows.Threading;
@@ -180,7 +181,7 @@ namespace Maps
                         exe = arg;
                     else
                     {
-                        argLine += arg;
+                        argLine += QuoteArgument(arg);
                         argLine += " ";
                     }
                 }
@@ -189,7 +190,7 @@ namespace Maps
                 {
                     foreach (string arg in args.CommandLineArgs)
                     {
-                        argLine += arg;
+                        argLine += QuoteArgument(arg);
                         argLine += " ";
                     }
                 }
@@ -438,6 +439,15 @@ namespace Maps
                 uiPopulationService.AddControl(settingsControl);
             }
 
+        }
+
+        /// <summary>
+        /// Quotes a command line argument so that the started process reads it back unchanged.
+        /// </summary>
+        private static string QuoteArgument(string arg)
+        {
+            string escaped = Regex.Replace(arg, @"(\\*)""", @"$1$1\""");
+            return "\"" + Regex.Replace(escaped, @"(\\+)\z", "$1$1") + "\"";
         }
 
         #endregion Initialization
@@ -910,7 +920,7 @@ namespace Maps
                     using (Bitmap bmp = ViewerControl.GetSelection(args.Area, args.TargetSize, !args.AddScaleBar))
                     {
                         var s = args.Filename;
-                        s.Trim();
+                        s = s.Trim();
                         if (s.Length > 0)
                         {
                             switch (Path.GetExtension(s).ToLower())
@@ -933,10 +943,10 @@ namespace Maps
                                     bmp.Save(s);
                                     break;
                             }
-                        }
 
-                        MessageBoxDialog.Show(this, $"Saved as {s}", "Saving selection", ButtonPreset.None,
-                            MessageDialog.DialogIcon.Warning, null, TimeSpan.FromSeconds(3));
+                            MessageBoxDialog.Show(this, $"Saved as {s}", "Saving selection", ButtonPreset.None,
+                                MessageDialog.DialogIcon.Warning, null, TimeSpan.FromSeconds(3));
+                        }
                     }
                 }
                 else

@@ -16,7 +16,7 @@ namespace Maps.Layouts
         public RightPanelLayout(IPerseusApplication application,
             MainWindowViewModel mainWindowViewModel, MainWindowView mainWindow)
         {
-            microscopePanelPreviouslyExpanded = false;
+            microscopePanelPreviouslyExpanded = true;
             mainControlsPreviouslyExpanded = false;
         }
         #endregion Constructor
@@ -52,7 +52,6 @@ namespace Maps.Layouts
             panelSwitcher.MainControlsAvailable = true;
             panelSwitcher.CanChangeProject = true;
             panelSwitcher.WorkflowPanelAvailable = true;
-            panelSwitcher.MicroscopePanelIsExpanded = true;
             panelSwitcher.SitePanelAllowed = true;
         }
 
